@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes {
   public const string Level = "Zombie Shooter Level 1";
-  const int PlayerLayer = 8, BulletLayer = 9, ZombieLayer = 10, SpawnerLayer = 11, BuildingLayer = 12, SpitLayer = 13;
+  public const int PlayerLayer = 8, BulletLayer = 9, ZombieLayer = 10, SpawnerLayer = 11, BuildingLayer = 12, SpitLayer = 13;
 
   public static void Register() {
     Engine.AddScene(Level, () => BuildLevel());
