@@ -53,7 +53,6 @@ namespace UnityEngine {
   public struct Quaternion {
     float angle;
 
-    public static Quaternion identity => new Quaternion();
     public Vector3 eulerAngles => new Vector3(0, 0, (angle + 360) % 360);
 
     public static Quaternion Euler(float x, float y, float z) {

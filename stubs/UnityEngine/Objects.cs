@@ -156,7 +156,6 @@ namespace UnityEngine {
     internal List<Transform> children = new List<Transform>();
 
     public Transform parent { get; private set; }
-    public int childCount => children.Count;
     public Vector3 up => rotation * new Vector3(0, 1, 0);
     public Vector3 eulerAngles => rotation.eulerAngles;
 
