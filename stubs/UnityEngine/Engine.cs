@@ -228,8 +228,11 @@ namespace UnityEngine {
     }
 
     public static float GetAxis(string name) {
-      if (name == "Mouse X" || name == "Mouse Y") {
-        return name == "Mouse X" ? mousePosition.x - lastMouse.x : mousePosition.y - lastMouse.y;
+      if (name == "Mouse X") {
+        return mousePosition.x - lastMouse.x;
+      }
+      if (name == "Mouse Y") {
+        return mousePosition.y - lastMouse.y;
       }
       return axes.TryGetValue(name, out float value) ? value : 0;
     }
