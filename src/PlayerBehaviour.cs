@@ -31,8 +31,10 @@ public class PlayerBehaviour : MonoBehaviour {
     }
     // Health is sent before Die, so listeners such as ShopUI get the zero or negative value.
     SendHealthData();
-    Quaternion quaternion = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + adjustExplosionAngle);
-    Instantiate(explosionPrefab, transform.position, quaternion);
+    if (damage > 0) {
+      Quaternion quaternion = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + adjustExplosionAngle);
+      Instantiate(explosionPrefab, transform.position, quaternion);
+    }
     if (health <= 0) {
       Die();
     }

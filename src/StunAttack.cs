@@ -16,6 +16,7 @@ public class StunAttack : MonoBehaviour {
 
   void OnDisable() {
     CancelInvoke("SetAttacking");
+    attacking = false;
   }
   void SetAttacking() {
     attacking = false;

@@ -39,8 +39,9 @@ public class ZombieBehaviour : MonoBehaviour {
 	public void OnDisable()
 	{
 		DaylightCycle.OnAddDay -= OnSunrise;
-		// A pending re-arm is dropped so a pooled zombie does not carry it into its next life.
+		// A pending re-arm is dropped and done now, so a pooled zombie attacks in its next life.
 		CancelInvoke ("SetAttack");
+		canAttack = true;
 	}
 		
 	void OnCollisionEnter2D(Collision2D other)

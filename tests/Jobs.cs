@@ -129,6 +129,11 @@ public class Jobs : Play {
     Engine.Run(0.6f);
     Assert.Equal(96, hero.GetComponent<PlayerBehaviour>().health);
     zombie.SetActive(false);
+    // Put back in the pool within its attack time, a zombie still attacks when reused.
+    Assert.Same(zombie, Zombie("Zombie", hero.transform.position.x, hero.transform.position.y + 1.1f));
+    Engine.Run(0.3f);
+    Assert.Equal(94, hero.GetComponent<PlayerBehaviour>().health);
+    zombie.SetActive(false);
 
     Vector3 start = hero.transform.position;
     GameObject brawler = Zombie("Zombie Brawler", start.x, start.y + 1.1f);
@@ -137,6 +142,11 @@ public class Jobs : Play {
     Assert.True(hero.transform.position.y < start.y - 0.5f);
     Engine.Run(2);
     Assert.Empty(Engine.labels);
+    brawler.SetActive(false);
+    Assert.Same(brawler, Zombie("Zombie Brawler", hero.transform.position.x, hero.transform.position.y + 1.1f));
+    Engine.Run(0.5f);
+    Assert.Contains("Stunned!", Engine.labels);
+    Engine.Run(2);
     brawler.SetActive(false);
 
     int health = hero.GetComponent<PlayerBehaviour>().health;
