@@ -73,12 +73,12 @@ public class TopDownCharacterController2D : MonoBehaviour {
 
   void OnGUI() {
     if (stunned) {
-      GUIStyle stile = new GUIStyle();
-      stile.alignment = TextAnchor.MiddleCenter;
-      stile.normal.textColor = Color.white;
+      GUIStyle style = new GUIStyle();
+      style.alignment = TextAnchor.MiddleCenter;
+      style.normal.textColor = Color.white;
       Vector3 pos = theCamera.WorldToScreenPoint(transform.position);
       // GUI y runs top-down, so the screen point's y is flipped.
-      GUI.Box(Rect.MinMaxRect(pos.x-200, Screen.height-pos.y-50, pos.x + 200, Screen.height-pos.y+50), "Stunned!", stile);
+      GUI.Box(Rect.MinMaxRect(pos.x-200, Screen.height-pos.y-50, pos.x + 200, Screen.height-pos.y+50), "Stunned!", style);
     }
   }
 }
