@@ -60,9 +60,8 @@ public class ZombieBehaviour : MonoBehaviour {
 		if (health <= 0) {
 			GetComponent<AddScore> ().DoSendScore ();
 			GetComponent<AddMoney> ().DoSendMoney ();
-			float random = UnityEngine.Random.value;
 			// With dropChance 0.05 about one kill in twenty moves the single shared gun here.
-			if (random < dropChance && gun != null) {
+			if (UnityEngine.Random.value < dropChance && gun != null) {
 				gun.SetActive (true);
 				gun.transform.position = transform.position;
 			}
